@@ -21,7 +21,7 @@ public class makeMeRed : MonoBehaviour
     {
         if (nowChange)
         {
-            spriteRend.color = new Color(spriteRend.color.r,spriteRend.color.b,spriteRend.color.g,delai);
+            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b,delai);
             // Alpha stops near 0.5 going down and near 1 going up, each overshooting by at most
             // one frame's step.
             if (delai >= 0.5 )
@@ -30,7 +30,7 @@ public class makeMeRed : MonoBehaviour
             }
         }else
         {
-            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.b, spriteRend.color.g, delai);
+            spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, delai);
             if (delai <= 1)
             {
                 delai += Time.deltaTime;

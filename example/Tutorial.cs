@@ -1,0 +1,87 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>The level Tutorial, laid out left to right on one ground, from the player at x = 0 to the
+/// wall at x = 43.</summary>
+public static partial class Scenes
+{
+    const int GroundLayer = 8, LevelLimitLayer = 9, PlayerLayer = 10, EnnemyLayer = 11;
+
+    static LayerMask Mask(int layer) => 1 << layer;
+
+    static BoxCollider2D Box(GameObject go, float width, float height, bool trigger = false)
+    {
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static GameObject Solid(string name, float x, float y, float width, float height, int layer, string tag = "Untagged")
+    {
+        var go = Obj(name, x, y);
+        go.layer = layer;
+        go.tag = tag;
+        Box(go, width, height);
+        return go;
+    }
+
+    static void TutorialScene()
+    {
+        Shared();
+
+        Solid("Ground", 19, -0.5f, 50, 1, GroundLayer, "ground");
+        Solid("WallLeft", -5, 4.5f, 1, 10, LevelLimitLayer);
+        Solid("WallRight", 43, 4.5f, 1, 10, LevelLimitLayer);
+
+        var player = Obj("Player", 0, 0.25f);
+        player.tag = "Player";
+        player.layer = PlayerLayer;
+        player.AddComponent<SpriteRenderer>();
+        var anim = player.AddComponent<Animator>();
+        anim.AddEvent("punch", "BasicAttack");
+        anim.AddEvent("damaged", "EndDamaged");
+        player.AddComponent<Rigidbody2D>();
+        Box(player, 0.3f, 0.5f);
+        Add<PlayerControls>(player, "pvImage", Img("Pv", null, -8, 4), "manaImage", Img("Mana", null, -8, 3.5f),
+            "levelLimit", Mask(LevelLimitLayer), "ennemy", Mask(EnnemyLayer), "player", Mask(PlayerLayer),
+            "groundPoint", new[] { Obj("GroundPointLeft", -0.1f, -0.25f, player).transform, Obj("GroundPointRight", 0.1f, -0.25f, player).transform },
+            "whatIsGround", Mask(GroundLayer), "groundRadius", 0.05f, "StandPunchPoint", Obj("StandPunchPoint", 0.3f, 0, player).transform,
+            "spell1point", Obj("Spell1Point", 0.5f, 0.4f, player).transform, "combatText", Obj("CombatTextPoint", 0, 0.5f, player).transform);
+
+        var camera = Obj("Camera", 0, 1);
+        camera.transform.position = new Vector3(0, 1, -10);
+        camera.AddComponent<Camera>();
+        Add<Caméra>(camera, "xMin", 0f, "xMax", 40f, "yMin", 1f, "yMax", 3f);
+
+        var pause = Obj("PauseMenu");
+        var panel = Obj("PausePanel", 0, 0, pause);
+        panel.AddComponent<AudioSource>();
+        var stats = new[] { "Pv", "Mana", "Attack", "Progress", "Passive" };
+        Add<PauseMenu>(pause, "PausePanel", panel, "selectedImg", Imgs("PauseSelected", 5, panel),
+            "Stats", System.Array.ConvertAll(stats, s => Txt(s + "Stat", panel)));
+        panel.SetActive(false);
+
+        var canvas = new GameObject("CombatCanvas", typeof(RectTransform));
+        Add<CombatTextManager>(Obj("CombatTextManager"), "CbtCanvasTransform", (RectTransform)canvas.transform);
+
+        // Scenery beside the path.
+        var frozen = Obj("AnimSpeed", 3, 1);
+        frozen.AddComponent<Animator>();
+        Box(frozen, 1, 2, true);
+        frozen.AddComponent<animSpeed>();
+        var red = Obj("MakeMeRed", 4.5f, 1);
+        red.AddComponent<SpriteRenderer>().color = new Color(1, 0.2f, 0.6f, 1);
+        Box(red, 1, 2, true);
+        red.AddComponent<makeMeRed>();
+        var shown = Obj("ShowMe", 6, 1);
+        shown.AddComponent<SpriteRenderer>().enabled = false;
+        Box(shown, 1, 2, true);
+        shown.AddComponent<showme>();
+        var flicker = Obj("AnimSpeedAuto", 7, 2);
+        flicker.AddComponent<Animator>();
+        flicker.AddComponent<animSpeedAuto>();
+
+        Texts("Tutorial");
+    }
+}
