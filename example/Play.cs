@@ -34,7 +34,8 @@ public static class Play
             Engine.Frame();
     }
 
-    /// <summary>The scene's name, then each active object that shows something: a text, an enabled
+    /// <summary>The scene's name, then each active object that shows something: a text (and its colour
+    /// unless white), an enabled
     /// image's fill, a sprite's position and alpha.</summary>
     public static string Screen()
     {
@@ -45,7 +46,7 @@ public static class Play
                 continue;
             var text = go.GetComponent<Text>();
             if (text && text.enabled)
-                screen.Append($"{go.name}: \"{text.text.TrimEnd('\r')}\"\n");
+                screen.Append($"{go.name}: \"{text.text.TrimEnd('\r')}\"{(text.color.Equals(Color.white) ? "" : " " + text.color)}\n");
             var image = go.GetComponent<Image>();
             if (image && image.enabled)
                 screen.Append($"{go.name}: fill {image.fillAmount:0.00} alpha {image.color.a:0.00}\n");

@@ -43,7 +43,10 @@ public static partial class Scenes
         anim.AddEvent("damaged", "EndDamaged");
         player.AddComponent<Rigidbody2D>();
         Box(player, 0.3f, 0.5f);
-        Add<PlayerControls>(player, "pvImage", Img("Pv", null, -8, 4), "manaImage", Img("Mana", null, -8, 3.5f),
+        var punch = Engine.KeepOut(new GameObject("PunchEffect"));
+        punch.AddComponent<Animator>().AddEvent(null, "Death");
+        punch.AddComponent<death>();
+        Add<PlayerControls>(player, "punchEffect", punch, "pvImage", Img("Pv", null, -8, 4), "manaImage", Img("Mana", null, -8, 3.5f),
             "levelLimit", Mask(LevelLimitLayer), "ennemy", Mask(EnnemyLayer), "player", Mask(PlayerLayer),
             "groundPoint", new[] { Obj("GroundPointLeft", -0.1f, -0.25f, player).transform, Obj("GroundPointRight", 0.1f, -0.25f, player).transform },
             "whatIsGround", Mask(GroundLayer), "groundRadius", 0.05f, "StandPunchPoint", Obj("StandPunchPoint", 0.3f, 0, player).transform,
@@ -63,7 +66,12 @@ public static partial class Scenes
         panel.SetActive(false);
 
         var canvas = new GameObject("CombatCanvas", typeof(RectTransform));
-        Add<CombatTextManager>(Obj("CombatTextManager"), "CbtCanvasTransform", (RectTransform)canvas.transform);
+        var combatText = Engine.KeepOut(new GameObject("CombatText", typeof(RectTransform)));
+        combatText.AddComponent<Text>();
+        combatText.AddComponent<Outline>();
+        combatText.AddComponent<CombatText>();
+        Add<CombatTextManager>(Obj("CombatTextManager"), "CombatText", combatText, "speed", 1f, "direction", new Vector3(0, 1),
+            "fadeTime", 1f, "CbtCanvasTransform", (RectTransform)canvas.transform);
 
         // Scenery beside the path.
         var frozen = Obj("AnimSpeed", 3, 1);
@@ -81,6 +89,40 @@ public static partial class Scenes
         var flicker = Obj("AnimSpeedAuto", 7, 2);
         flicker.AddComponent<Animator>();
         flicker.AddComponent<animSpeedAuto>();
+
+        Solid("EdgeLeft", 14.5f, 0.5f, 0.2f, 1, LevelLimitLayer, "edge");
+        Solid("EdgeRight", 17.5f, 0.5f, 0.2f, 1, LevelLimitLayer, "edge");
+        var snake = Obj("Snake", 16, 0.15f);
+        snake.tag = "ennemy";
+        snake.layer = EnnemyLayer;
+        snake.AddComponent<SpriteRenderer>();
+        snake.AddComponent<Animator>().AddEvent("attack", "Attack", "ResetAttack");
+        snake.AddComponent<Rigidbody2D>();
+        Box(snake, 0.6f, 0.3f);
+        Add<snake>(snake, "dmg", new[] { 10f, 20f }, "element", ElementType.neutre,
+            "groundPoint", new[] { Obj("GroundPointLeft", -0.2f, -0.15f, snake).transform, Obj("GroundPointRight", 0.2f, -0.15f, snake).transform },
+            "whatIsGround", Mask(GroundLayer), "groundRadius", 0.05f, "checkForWall", Obj("CheckForWall", 0.35f, 0, snake).transform,
+            "combatText", Obj("CombatTextPoint", 0, 0.4f, snake).transform,
+            "levelLimit", Mask(LevelLimitLayer), "ennemy", Mask(EnnemyLayer), "player", Mask(PlayerLayer));
+        var sight = Obj("Sight", 0, 0.3f, snake);
+        Box(sight, 4, 1.5f, true);
+        Add<Sigh>(sight, "myEnnemie", snake);
+        var range = Obj("AttackRange", 0.3f, 0, snake);
+        Box(range, 0.2f, 0.3f, true);
+        Add<AttackRange>(range, "myEnnemie", snake);
+
+        var bullet = Engine.KeepOut(new GameObject("IceBullet"));
+        bullet.AddComponent<SpriteRenderer>();
+        bullet.AddComponent<Animator>().AddEvent("impact", "Death");
+        bullet.AddComponent<Rigidbody2D>().gravityScale = 0;
+        Box(bullet, 0.2f, 0.2f, true);
+        Add<bullet>(bullet, "dmg", new[] { 10f, 20f }, "speedx", new[] { 1.5f, 2.5f }, "element", ElementType.eau,
+            "player", Mask(PlayerLayer), "LevelLimit", Mask(LevelLimitLayer),
+            "pointA", Obj("PointA", 0.1f, 0.1f, bullet).transform, "pointB", Obj("PointB", 0.2f, -0.1f, bullet).transform);
+        var turret = Obj("IceBall", 31, 0.5f);
+        turret.transform.localScale = new Vector3(-1, 1, 1);
+        turret.AddComponent<Animator>().AddEvent("fire", "Fire", "Wait");
+        Add<IceBall>(turret, "Bullet", bullet, "bulletTransform", Obj("Muzzle", 0.4f, -0.2f, turret).transform);
 
         Texts("Tutorial");
     }
