@@ -34,6 +34,15 @@ public static partial class Scenes
         Solid("WallLeft", -5, 4.5f, 1, 10, LevelLimitLayer);
         Solid("WallRight", 43, 4.5f, 1, 10, LevelLimitLayer);
 
+        var totem = Engine.KeepOut(new GameObject("WaterTotem"));
+        totem.AddComponent<SpriteRenderer>();
+        totem.AddComponent<Animator>().AddEvent("death", "Death");
+        totem.AddComponent<Rigidbody2D>();
+        Box(totem, 0.3f, 0.5f);
+        Box(totem, 0.34f, 0.54f, true);
+        totem.AddComponent<AudioSource>();
+        totem.AddComponent<spell1>();
+
         var player = Obj("Player", 0, 0.25f);
         player.tag = "Player";
         player.layer = PlayerLayer;
@@ -41,6 +50,7 @@ public static partial class Scenes
         var anim = player.AddComponent<Animator>();
         anim.AddEvent("punch", "BasicAttack");
         anim.AddEvent("damaged", "EndDamaged");
+        anim.AddEvent("spell1", "WaterSpellInstance");
         player.AddComponent<Rigidbody2D>();
         Box(player, 0.3f, 0.5f);
         var punch = Engine.KeepOut(new GameObject("PunchEffect"));
@@ -50,7 +60,7 @@ public static partial class Scenes
             "levelLimit", Mask(LevelLimitLayer), "ennemy", Mask(EnnemyLayer), "player", Mask(PlayerLayer),
             "groundPoint", new[] { Obj("GroundPointLeft", -0.1f, -0.25f, player).transform, Obj("GroundPointRight", 0.1f, -0.25f, player).transform },
             "whatIsGround", Mask(GroundLayer), "groundRadius", 0.05f, "StandPunchPoint", Obj("StandPunchPoint", 0.3f, 0, player).transform,
-            "spell1point", Obj("Spell1Point", 0.5f, 0.4f, player).transform, "combatText", Obj("CombatTextPoint", 0, 0.5f, player).transform);
+            "spell1", totem, "spell1point", Obj("Spell1Point", 0.5f, 0.4f, player).transform, "combatText", Obj("CombatTextPoint", 0, 0.5f, player).transform);
 
         var camera = Obj("Camera", 0, 1);
         camera.transform.position = new Vector3(0, 1, -10);
@@ -123,6 +133,46 @@ public static partial class Scenes
         turret.transform.localScale = new Vector3(-1, 1, 1);
         turret.AddComponent<Animator>().AddEvent("fire", "Fire", "Wait");
         Add<IceBall>(turret, "Bullet", bullet, "bulletTransform", Obj("Muzzle", 0.4f, -0.2f, turret).transform);
+
+        // Six steles in three pairs, each pair with its gauge; the first one is the skill dealer.
+        float[] steleX = { 9, 11, 21, 23, 34, 36 };
+        var steles = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            var stele = steles[i] = Obj("Stele" + (i + 1), steleX[i], 0.75f);
+            stele.tag = "stele";
+            Box(stele, 1, 1.5f, true);
+            bool prime = i % 2 == 0;
+            var prompt = Obj(stele.name + "F", 0, 1.1f, stele);
+            prompt.AddComponent<SpriteRenderer>();
+            prompt.SetActive(prime);
+            var shows = new[] { prompt };
+            if (prime)
+            {
+                var unread = Obj(stele.name + "Unread", 0, 1.4f, stele);
+                unread.AddComponent<SpriteRenderer>();
+                shows = new[] { prompt, unread };
+            }
+            Add<TextStarter>(stele, "line", 1 + 2 * i, "endline", 2 + 2 * i, "skillDealer", i == 0, "usingFprime", prime, "ShowFprime", shows);
+        }
+        for (int pair = 0; pair < 3; pair++)
+            Add<Stele>(Img("Gauge" + (pair + 1), null, -8 + pair, 2.5f).gameObject, "steleImageFond", Img("Gauge" + (pair + 1) + "Back", null, -8 + pair, 2.5f),
+                "steleGere1", steles[2 * pair], "steleGere2", steles[2 * pair + 1]);
+
+        var pickup = Obj("Key", 26, 0.4f);
+        pickup.AddComponent<SpriteRenderer>().color = new Color(1, 0.8f, 0.2f, 1);
+        pickup.AddComponent<AudioSource>();
+        Box(pickup, 0.3f, 0.3f, true);
+        pickup.AddComponent<key>();
+
+        var exit = Obj("Door", 40, 1);
+        exit.AddComponent<SpriteRenderer>();
+        exit.AddComponent<Animator>().AddEvent("open", "NextLevel");
+        Box(exit, 1, 2, true);
+        Add<door>(exit, "nextLevel", "Thanks", "currentLine", 15, "endLine", 15, "currentLine2", 13, "endLine2", 14);
+        var keyhole = Obj("Keyhole", 40.6f, 1);
+        keyhole.AddComponent<Animator>();
+        keyhole.AddComponent<LevelFinished>();
 
         Texts("Tutorial");
     }
