@@ -203,7 +203,8 @@ public class MainMenu : MonoBehaviour
 
     void Continue()
     {
-
+        Loading.Instance.destroyMusic = true;
+        Loading.Instance.Load(PlayerPrefs.GetString("level", "GameIntro"), 2.5f);
     }
     void Options()
     {

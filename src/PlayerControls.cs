@@ -135,6 +135,9 @@ public class PlayerControls : MonoBehaviour
         // This subtracts from the default 0, leaving -8, so the first Passive call resets to
         // neutral at once.
         passiveTimer -= BASEPASSIVETIMER;
+
+        // the level reached, for Continue in the main menu
+        PlayerPrefs.SetString("level", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     // Update is called once per frame

@@ -52,4 +52,20 @@ public class MenuTests
         Engine.Run(2.1f);
         Assert.Equal(0, Game.Find<Image>("FadeManager").color.a);
     }
+
+    [Fact]
+    public void ContinueLoadsTheIntroUntilALevelIsReachedThenThatLevel()
+    {
+        Game.Start("MainMenu");
+        Game.Keys("RightArrow", "F");
+        Engine.Run(3.6f);
+        Assert.Equal("GameIntro", Game.Scene);
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Tutorial");
+        Engine.Frame();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+        Game.Keys("RightArrow", "F");
+        Engine.Run(3.6f);
+        Assert.Equal("Tutorial", Game.Scene);
+    }
 }

@@ -274,6 +274,14 @@ namespace UnityEngine
             Save();
         }
 
+        public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) ? v : defaultValue;
+
+        public static void SetString(string key, string value)
+        {
+            Values[key] = value;
+            Save();
+        }
+
         public static void DeleteAll()
         {
             Values.Clear();
