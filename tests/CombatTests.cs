@@ -2,13 +2,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class CombatTests
 {
-    static PlayerControls Player => PlayerControls.Instance;
-
-    static void Put(float x) => Player.transform.position = new Vector3(x, 0.25f);
-
     static Text[] Numbers() => Engine.Objects.Where(go => go.name == "CombatText(Clone)").Select(go => go.GetComponent<Text>()).ToArray();
 
     static bool Is(Color c, Color expected) => (c.r, c.g, c.b) == (expected.r, expected.g, expected.b);

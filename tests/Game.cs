@@ -23,6 +23,10 @@ static class Game
             Play.Line(line);
     }
 
+    public static PlayerControls Player => PlayerControls.Instance;
+
+    public static void Put(float x, float y = 0.25f) => Player.transform.position = new Vector3(x, y);
+
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
     public static string Scene => SceneManager.GetActiveScene().name;

@@ -2,13 +2,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class GoalTests
 {
-    static PlayerControls Player => PlayerControls.Instance;
-
-    static void Put(float x) => Player.transform.position = new Vector3(x, 0.25f);
-
     static readonly float[] Steles = { 9, 11, 21, 23, 34, 36 };
 
     static void Read(int stele)

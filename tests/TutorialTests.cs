@@ -1,13 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class TutorialTests
 {
-    static PlayerControls Player => PlayerControls.Instance;
-
-    static void Put(float x, float y = 0.25f) => Player.transform.position = new Vector3(x, y);
-
     [Fact]
     public void ArrowsWalkAtMoveSpeedAndTurnThePlayer()
     {

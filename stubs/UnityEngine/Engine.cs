@@ -32,7 +32,7 @@ namespace UnityEngine
             Awaken();
             Each(mb =>
             {
-                if (mb.awoken && !mb.started)
+                if (!mb.started)
                 {
                     mb.started = true;
                     Call(mb, "Start");
