@@ -62,7 +62,7 @@ public static partial class Scenes
             "whatIsGround", Mask(GroundLayer), "groundRadius", 0.05f, "StandPunchPoint", Obj("StandPunchPoint", 0.3f, 0, player).transform,
             "spell1", totem, "spell1point", Obj("Spell1Point", 0.5f, 0.4f, player).transform, "combatText", Obj("CombatTextPoint", 0, 0.5f, player).transform);
 
-        var camera = Obj("Camera", 0, 1);
+        var camera = Obj("Camera");
         camera.transform.position = new Vector3(0, 1, -10);
         camera.AddComponent<Camera>();
         Add<Caméra>(camera, "xMin", 0f, "xMax", 40f, "yMin", 1f, "yMax", 3f);
