@@ -136,12 +136,8 @@ namespace UnityEngine
             triggers = newTriggers;
         }
 
-        static void Send(GameObject go, string message, object value)
-        {
-            foreach (var c in go.components.ToArray())
-                if (c is MonoBehaviour mb)
-                    Engine.Call(mb, message, value);
-        }
+        static void Send(GameObject go, string message, object value) =>
+            go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 
         static Collider2D[] Query(int layerMask, System.Func<Collider2D, bool> hit) =>
             Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && hit(c)).ToArray();
