@@ -1,4 +1,5 @@
-// The start: loads a scene (MainMenu unless named), then plays each line of stdin and prints the screen.
+// The start: loads a scene (MainMenu unless named), then plays each line of stdin and prints the screen
+// (also while held keys are still down).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -11,6 +12,6 @@ Engine.Frame();
 Console.Write(Play.Screen());
 for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
 {
-    Play.Line(line);
+    Play.Line(line, () => Console.Write(Play.Screen()));
     Console.Write(Play.Screen());
 }

@@ -131,6 +131,7 @@ public static partial class Scenes
             "pointA", Obj("PointA", 0.1f, 0.1f, bullet).transform, "pointB", Obj("PointB", 0.2f, -0.1f, bullet).transform);
         var turret = Obj("IceBall", 31, 0.5f);
         turret.transform.localScale = new Vector3(-1, 1, 1);
+        turret.AddComponent<SpriteRenderer>();
         turret.AddComponent<Animator>().AddEvent("fire", "Fire", "Wait");
         Add<IceBall>(turret, "Bullet", bullet, "bulletTransform", Obj("Muzzle", 0.4f, -0.2f, turret).transform);
 

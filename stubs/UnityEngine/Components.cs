@@ -23,6 +23,9 @@ namespace UnityEngine
         public void SetTrigger(string name) => triggers.Add(name);
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;
 
+        /// <summary>(host) The names of the bools that are true.</summary>
+        public IEnumerable<string> TrueBools => bools.Where(b => b.Value).Select(b => b.Key);
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(this);
 
         /// <summary>(host) Binds animation events as a clip would send them: when the bool goes true or
