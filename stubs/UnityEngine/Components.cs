@@ -70,8 +70,6 @@ namespace UnityEngine
             }
             stepped = true;
         }
-
-        internal bool AnyBool => bools.Values.Any(v => v);
     }
 
     public struct AnimatorStateInfo
@@ -81,7 +79,7 @@ namespace UnityEngine
         internal AnimatorStateInfo(Animator animator) => this.animator = animator;
 
         /// <summary>A state is playing while its bool is true; "idle" while no bool is.</summary>
-        public bool IsName(string name) => name == "idle" ? !animator.AnyBool : animator.GetBool(name);
+        public bool IsName(string name) => name == "idle" ? !animator.TrueBools.Any() : animator.GetBool(name);
     }
 
     public class SpriteRenderer : Behaviour

@@ -77,11 +77,8 @@ namespace UnityEngine
         public static Color green => new Color(0, 1, 0, 1);
         public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);
 
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            t = Mathf.Clamp(t, 0, 1);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-        }
+        public static Color Lerp(Color a, Color b, float t) =>
+            new Color(Mathf.Lerp(a.r, b.r, t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
 
         public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
     }
