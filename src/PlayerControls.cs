@@ -30,6 +30,7 @@ public class PlayerControls : MonoBehaviour
     [SerializeField] Image pvImage;
     [SerializeField] Image manaImage;
     float regenTimer;
+    float pvRegenTimer;
 
     [SerializeField] public GameObject punchEffect;
 
@@ -581,8 +582,6 @@ public class PlayerControls : MonoBehaviour
 
         }
 
-        // Pv() also ticks and resets this same timer, so it drops twice per frame and the mana and
-        // health ticks interact.
         regenTimer -= Time.deltaTime;
         manaImage.fillAmount = Mathf.Lerp(manaImage.fillAmount, Map(mana, 0, MANAMAX, 0, 1), Time.deltaTime * lerpSpeed);
     }
@@ -597,7 +596,7 @@ public class PlayerControls : MonoBehaviour
 
         if (pv < PVMAX)
         {
-            if (regenTimer <= 0)
+            if (pvRegenTimer <= 0)
             {
                 if (crounching)
                 {
@@ -609,12 +608,12 @@ public class PlayerControls : MonoBehaviour
 
                     pv += regen;
                 }
-                regenTimer = 1;
+                pvRegenTimer = 1;
             }
 
         }
 
-        regenTimer -= Time.deltaTime;
+        pvRegenTimer -= Time.deltaTime;
 
         pvImage.fillAmount = Mathf.Lerp(pvImage.fillAmount, Map(pv, 0, PVMAX, 0, 1), Time.deltaTime * lerpSpeed);
 

@@ -53,14 +53,15 @@ public class TutorialTests
     public void ManaThenPvRegainAndTheirImagesFollow()
     {
         Game.Start("Tutorial");
+        // One tick a second each: at once and after one second.
         Player.mana = 50;
-        Engine.Run(1);
-        Assert.True(Player.mana > 52);
+        Engine.Run(1.5f);
+        Assert.Equal(50 + 2 * 4 * Player.regen, Player.mana, 0.001f);
         Assert.InRange(Game.Find<Image>("Mana").fillAmount, 0.5f, 0.6f);
         Player.mana = 100;
         Player.pv = 50;
-        Engine.Run(1);
-        Assert.True(Player.pv > 50);
+        Engine.Run(1.5f);
+        Assert.Equal(50 + 2 * Player.regen, Player.pv, 0.001f);
         Assert.InRange(Game.Find<Image>("Pv").fillAmount, 0.5f, 0.8f);
     }
 
@@ -151,8 +152,10 @@ public class TutorialTests
     {
         Game.Start("Tutorial");
         var player = Player.gameObject;
+        // A lethal hit lands between two regain ticks.
+        Player.pv = 50;
+        Engine.Frame();
         Player.pv = 0;
-        Player.mana = 50;
         Engine.Run(2.6f);
         Assert.True(player == null);
         Assert.Equal(100, Player.pv);
