@@ -86,9 +86,8 @@ public class Caméra : MonoBehaviour
             if (!PauseMenu.Instance.gamePaused)
             {
                 // Following stops while the shake timer is zero or above, so the shake offsets are
-                // not overwritten in the same frame. Nothing here ever assigns target, so it stays
-                // null if no "Player" object existed at Start.
-                if (!(shakeTimer >= 0))
+                // not overwritten in the same frame, and without a "Player" found at Start.
+                if (!(shakeTimer >= 0) && target)
                 {
                     transform.position = new Vector3(Mathf.Clamp(target.position.x, xMin, xMax), Mathf.Clamp(target.position.y, yMin, yMax), transform.position.z);
                 }

@@ -103,11 +103,9 @@ public class CombatStats {
                     degat = degat * 1.5f;
                     force=2;
                     break;
-                // Here force is 2 while the factor is 2.5, unlike the other 2.5 cases, which use
-                // force 3.
                 case ElementType.feu :
                     degat = degat * 2.5f;
-                    force=2;
+                    force=3;
                     break;
                 case ElementType.air :
                     degat = degat * 1;
@@ -128,14 +126,12 @@ public class CombatStats {
                     force=1;
                     break;
                 case ElementType.eau :
-                    // In this row force does not follow the factor: 2.5 gives force 0 and 0.5
-                    // gives force 2.
                     degat = degat * 2.5f;
-                    force=0;
+                    force=3;
                     break;
                 case ElementType.feu :
                     degat = degat * 0.5f;
-                    force=2;
+                    force=0;
                     break;
                 case ElementType.air :
                     degat = degat * 1.5f;

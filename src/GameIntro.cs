@@ -379,8 +379,8 @@ public class GameIntro : MonoBehaviour
     }
 
     /// <summary>
-    /// The final step fades out, then calls Load every frame once alpha reaches zero. Music is kept
-    /// for the next scene.
+    /// The final step fades out, then calls Load once alpha reaches zero. Music is kept for the next
+    /// scene.
     /// </summary>
     void Step11()
     {
@@ -392,6 +392,7 @@ public class GameIntro : MonoBehaviour
         {
             Loading.Instance.destroyMusic = false;
             Loading.Instance.Load("Tutorial", 2.5f);
+            animationStep++;
         }
 
         KiraDSprite.color = new Color(255, 255, 255, KiraDAlpha);

@@ -98,12 +98,9 @@ public class MainMenu : MonoBehaviour
             }
         }
 
+        animdelay -= Time.deltaTime;
         foreach (GameObject hero in runningHero)
         {
-            // The delay drops once per hero each frame, so with n heroes it runs n times faster
-            // than 5 seconds.
-            animdelay -= Time.deltaTime;
-
             if (animdelay <= 0)
             {
                 var rndInt = Random.Range(0, 2);
@@ -115,10 +112,10 @@ public class MainMenu : MonoBehaviour
                 {
                     hero.GetComponent<Animator>().speed = 1;
                 }
-
-                animdelay = 5;
             }
         }
+        if (animdelay <= 0)
+            animdelay = 5;
         // All left side images share one canReturn flag, so the first image to leave the range
         // flips the direction for the rest. Movement is per frame, not per second, so speed
         // depends on frame rate.

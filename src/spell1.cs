@@ -69,6 +69,7 @@ public class spell1 : MonoBehaviour
             // Leaving the ground restores physics, so a totem under which the ground disappears
             // falls again.
             rigid.isKinematic = false;
+            kindelai = .5f;
         }
     }
 
