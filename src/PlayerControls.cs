@@ -594,7 +594,8 @@ public class PlayerControls : MonoBehaviour
         if (pv >= PVMAX)
             pv = PVMAX;
 
-        if (pv < PVMAX)
+        // At zero the player is dead: no regain, so gameOver below still sees it.
+        if (pv > 0 && pv < PVMAX)
         {
             if (pvRegenTimer <= 0)
             {

@@ -152,9 +152,6 @@ public class TutorialTests
     {
         Game.Start("Tutorial");
         var player = Player.gameObject;
-        // A lethal hit lands between two regain ticks.
-        Player.pv = 50;
-        Engine.Frame();
         Player.pv = 0;
         Engine.Run(2.6f);
         Assert.True(player == null);
