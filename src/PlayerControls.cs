@@ -155,11 +155,11 @@ public class PlayerControls : MonoBehaviour
 
             // Entees                    
 
-            float Hrztln = Input.GetAxis("Horizontal");
+            float horizontal = Input.GetAxis("Horizontal");
 
             // Controls, animations and other things
 
-            Controls(Hrztln);
+            Controls(horizontal);
             Animations();
             WaterSpell();
             bAttackTimer();
@@ -222,7 +222,7 @@ public class PlayerControls : MonoBehaviour
 
     // mouvements
 
-    void Controls(float hrzt)
+    void Controls(float horizontal)
     {
         // debug 
 
@@ -236,7 +236,7 @@ public class PlayerControls : MonoBehaviour
         // phase idle
         if (canMove && !crounching && !attacking)
         {
-            rigid.velocity = new Vector2(hrzt * moveSpeed, rigid.velocity.y);           // set Velocity on X
+            rigid.velocity = new Vector2(horizontal * moveSpeed, rigid.velocity.y);           // set Velocity on X
             moving = true;
         }
 
@@ -385,8 +385,8 @@ public class PlayerControls : MonoBehaviour
                 hit.SendMessage("ApplyDamage", degat, SendMessageOptions.DontRequireReceiver);
 
                 // visuals effects
-                GameObject ixImpact = Instantiate(punchEffect, StandPunchPoint.transform.position, transform.rotation);
-                ixImpact.transform.localScale = transform.localScale;
+                GameObject impact = Instantiate(punchEffect, StandPunchPoint.transform.position, transform.rotation);
+                impact.transform.localScale = transform.localScale;
             }
         }
 
@@ -446,8 +446,8 @@ public class PlayerControls : MonoBehaviour
             mana -= waterSpellCost;
 
 
-            var ixImpact = Instantiate(spell1, spell1point.transform.position, transform.rotation);
-            WSpells.Add(ixImpact);
+            var totem = Instantiate(spell1, spell1point.transform.position, transform.rotation);
+            WSpells.Add(totem);
 
             // Casting gives the water passive for BASEPASSIVETIMER seconds, restarting the timer
             // each cast.
@@ -641,8 +641,7 @@ public class PlayerControls : MonoBehaviour
         if (pv <= 0)
         {
             Loading.Instance.destroyMusic = false;
-            string scen = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-            Loading.Instance.Load(scen, 1.5f);
+            Loading.Instance.Load(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, 1.5f);
         }
     }
 }
