@@ -497,7 +497,7 @@ public class PlayerControls : MonoBehaviour
                 break;
 
             case ElementType.eau:
-                regen = .49799997f;
+                regen = BASEREGEN * 1.5f;
                 break;
 
             case ElementType.feu:
@@ -625,8 +625,8 @@ public class PlayerControls : MonoBehaviour
 
         else if (fallingTime > .8f)
         {
-            // This damage is applied after the clamp, so pv can go below zero until the next
-            // frame, where gameOver reloads.
+            // This damage is applied after the clamp, so pv can go below zero; gameOver, called
+            // after Pv in the same Update, reloads the level.
             pv -= (fallingTime + 15);
             fallingTime = 0;
         }
