@@ -26,7 +26,7 @@ public class CombatTextManager : MonoBehaviour
     /// Initialize, so that text neither moves nor fades.
     /// </summary>
     public void CreatText(Vector3 position, string text, int force, bool heal, bool player){
-        GameObject sct = (GameObject)Instantiate (CombatText, position, Quaternion.identity);
+        GameObject sct = Instantiate (CombatText, position, Quaternion.identity);
         // The text is created at a world position and then parented under the canvas.
         sct.transform.SetParent(CbtCanvasTransform);
         sct.GetComponent<Text>().text = text;

@@ -73,7 +73,7 @@ public class Options : MonoBehaviour
         }
         foreach(Image image in selectedImg) {
 
-            if (Array.IndexOf(selectedImg, image) == (int)(selected))
+            if (Array.IndexOf(selectedImg, image) == selected)
             {
                 image.enabled = true;
             }

@@ -71,7 +71,7 @@ public class PauseMenu : MonoBehaviour
         if (gamePaused)
         {
             foreach(Image image in selectedImg) {
-                if((int)Array.IndexOf(selectedImg, image) == selected)
+                if(Array.IndexOf(selectedImg, image) == selected)
                 {
                     image.enabled = true;
                 }

@@ -43,10 +43,8 @@ public class bullet : MonoBehaviour
         }
         else
         {
-             float calcul = dir * (-1);
-
             // After impact it drifts backwards at 0.2 while the impact animation plays.
-            rigid.velocity = new Vector2(calcul * 0.2f, rigid.velocity.y);
+            rigid.velocity = new Vector2(-dir * 0.2f, rigid.velocity.y);
             anim.SetBool("impact", true);
         }
     }

@@ -29,10 +29,9 @@ public class key : MonoBehaviour
             {
                 keySound.Play();
             }
-            float axeY = transform.position.y;
             spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, delai);
             // Each frame it rises by delai/25, so it slows as delai shrinks.
-            transform.position = new Vector3(transform.position.x, axeY+= delai/25, transform.position.z);
+            transform.position = new Vector3(transform.position.x, transform.position.y + delai/25, transform.position.z);
 
             
             
