@@ -13,7 +13,7 @@ public class Stele : MonoBehaviour
     TextStarter SteleScript1;
     TextStarter SteleScript2;
     private bool stele1Readed, stele2Readed, readed;
-    float tmpValue;
+    float targetFill;
     bool step1, step2;
     void Start()
     {
@@ -31,12 +31,12 @@ public class Stele : MonoBehaviour
         // The flags make each stele count once, even though readed stays at 1.
         if (SteleScript1.readed == 1 && !stele1Readed)
         {
-            tmpValue = steleImage.fillAmount+ 0.5f;
+            targetFill = steleImage.fillAmount+ 0.5f;
             stele1Readed = true;
         }
         if (SteleScript2.readed == 1 && !stele2Readed)
         {
-            tmpValue = steleImage.fillAmount + 0.5f;
+            targetFill = steleImage.fillAmount + 0.5f;
             stele2Readed = true;
         }
     }
@@ -59,11 +59,11 @@ public class Stele : MonoBehaviour
             PlayerControls.Instance.readed += 0.5f;
         }
 
-        if (steleImage.fillAmount < tmpValue)
+        if (steleImage.fillAmount < targetFill)
         {
             // Lerp moves quickly at first and slows down near the target, which is why the
             // thresholds above are used instead of waiting for exact values.
-            steleImage.fillAmount=Mathf.Lerp(steleImage.fillAmount, tmpValue, 5 * Time.deltaTime);
+            steleImage.fillAmount=Mathf.Lerp(steleImage.fillAmount, targetFill, 5 * Time.deltaTime);
 
         }
 
